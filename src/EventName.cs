@@ -1,0 +1,7 @@
+public enum EventName
+{
+    AdMoiveEnd,
+    AdClose,
+    AdRequestCallBack,
+    UpdatePlayerSkin
+}

@@ -1,0 +1,6 @@
+public enum ViewName
+{
+    Skin,
+    login,
+    GamePlay
+}
