@@ -86,14 +86,9 @@ public static class Host
         return GameObject.s_Scene.ToList().SelectMany(root => root.Behaviours(true)).ToList();
     }
 
-    private static IEnumerable<GameObject> Active()
+    private static List<GameObject> Active()
     {
-        return Tree(GameObject.s_Scene.ToList()).Where(gameObject => gameObject.activeInHierarchy);
-    }
-
-    private static IEnumerable<GameObject> Tree(IEnumerable<GameObject> roots)
-    {
-        return roots.SelectMany(root => new[] { root }.Concat(Tree(root.transform.m_Children.Select(child => child.gameObject))));
+        return GameObject.s_Scene.ToList().SelectMany(root => root.Tree(true)).ToList();
     }
 
     /// <summary>The active objects as a tree, with texts, buttons that are off, and cameras.</summary>

@@ -119,19 +119,24 @@ namespace UnityEngine
             return m_Components.OfType<T>().FirstOrDefault();
         }
 
-        /// <summary>The MonoBehaviours of this tree, or of its active part only.</summary>
-        internal List<MonoBehaviour> Behaviours(bool activeOnly)
+        /// <summary>This object and all below it, or only its active part.</summary>
+        internal List<GameObject> Tree(bool activeOnly)
         {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
+            List<GameObject> list = new List<GameObject>();
             if (!activeOnly || m_Active)
             {
-                list.AddRange(m_Components.OfType<MonoBehaviour>());
+                list.Add(this);
                 foreach (Transform child in transform.m_Children)
                 {
-                    list.AddRange(child.gameObject.Behaviours(activeOnly));
+                    list.AddRange(child.gameObject.Tree(activeOnly));
                 }
             }
             return list;
+        }
+
+        internal List<MonoBehaviour> Behaviours(bool activeOnly)
+        {
+            return Tree(activeOnly).SelectMany(gameObject => gameObject.m_Components.OfType<MonoBehaviour>()).ToList();
         }
     }
 
