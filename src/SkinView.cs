@@ -222,7 +222,7 @@ public class SkinView : ViewBase
         {
             GameObject playresInstance = Gutil.InstanceGameObject("Player/PlayerSkin/" + listRoleSkin[i].RolePath, m_RoleCameraRender.GetPos());
             playresInstance.transform.localPosition = new Vector3(3 * i, 0, 0);
-            playresInstance.gameObject.SetActive(false);
+            playresInstance.SetActive(false);
             listRoleSKinObj.Add(playresInstance);
             // A saved id of 0 means no skin has been chosen yet, so the first table row is used. A
             // saved id that is not in the table shows nothing, because no row matches.
@@ -573,7 +573,7 @@ public class SkinView : ViewBase
             bulletRes.transform.localPosition = new Vector3(3 * i, 0, 0);
             // Each bullet's first child is tipped to 90 degrees on x and keeps its y and z, so the
             // preview shows the bullet lying flat. Every bullet prefab needs at least one child.
-            bulletRes.transform.GetChild(0).transform.localEulerAngles = new Vector3(90, bulletRes.transform.GetChild(0).transform.localEulerAngles.y, bulletRes.transform.GetChild(0).transform.localEulerAngles.z);
+            bulletRes.transform.GetChild(0).localEulerAngles = new Vector3(90, bulletRes.transform.GetChild(0).localEulerAngles.y, bulletRes.transform.GetChild(0).localEulerAngles.z);
             bulletRes.SetActive(false);
             listBulletSKinObj.Add(bulletRes);
             if (m_CurBulletId == 0)
@@ -656,7 +656,7 @@ public class SkinView : ViewBase
     {
         Singleton.Instance.m_MusicMgr.PlayerSound("ClickNormal", 1.0f);
         Singleton.Instance.m_GameDataMgr.SetBulletSkinUnLock(m_CurBulletId);
-        Singleton.Instance.m_GameDataMgr.m_Coin -= (TableMgr.Instance.GetBulletSkinParam(m_CurBulletId).Price);
+        Singleton.Instance.m_GameDataMgr.m_Coin -= TableMgr.Instance.GetBulletSkinParam(m_CurBulletId).Price;
         InitCurBulletSkinData();
     }
 
