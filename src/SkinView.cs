@@ -70,18 +70,18 @@ public class SkinView : ViewBase
         // turns it off. Rotation is therefore possible only while the pointer drags over the
         // texture.
         EventTrigger trigger = tex_RoleRender.gameObject.AddComponent<EventTrigger>();
-        EventTrigger.Entry enter = new EventTrigger.Entry();
+        EventTrigger.Entry drag = new EventTrigger.Entry();
 
-        enter.eventID = EventTriggerType.Drag;
-        enter.callback = new EventTrigger.TriggerEvent();
-        enter.callback.AddListener(OnRoleDrag);
-        trigger.triggers.Add(enter);
+        drag.eventID = EventTriggerType.Drag;
+        drag.callback = new EventTrigger.TriggerEvent();
+        drag.callback.AddListener(OnRoleDrag);
+        trigger.triggers.Add(drag);
 
-        EventTrigger.Entry exit = new EventTrigger.Entry();
-        exit.eventID = EventTriggerType.EndDrag;
-        exit.callback = new EventTrigger.TriggerEvent();
-        exit.callback.AddListener(OnRoleDragEnd);
-        trigger.triggers.Add(exit);
+        EventTrigger.Entry endDrag = new EventTrigger.Entry();
+        endDrag.eventID = EventTriggerType.EndDrag;
+        endDrag.callback = new EventTrigger.TriggerEvent();
+        endDrag.callback.AddListener(OnRoleDragEnd);
+        trigger.triggers.Add(endDrag);
 
         //bulletskin
         btn_BulletUnLock = Gutil.FindChirdInParent("btn_BulletUnLock", m_SkinUI.transform).GetComponent<Button>();
@@ -99,18 +99,18 @@ public class SkinView : ViewBase
         lbl_BulletSkinName = Gutil.FindChirdInParent("lbl_BulletSkinName", m_SkinUI.transform).GetComponent<Text>();
 
         EventTrigger bulletTrigger = tex_BulletRender.gameObject.AddComponent<EventTrigger>();
-        EventTrigger.Entry bulletenter = new EventTrigger.Entry();
+        EventTrigger.Entry bulletDrag = new EventTrigger.Entry();
 
-        bulletenter.eventID = EventTriggerType.Drag;
-        bulletenter.callback = new EventTrigger.TriggerEvent();
-        bulletenter.callback.AddListener(OnBulletDrag);
-        bulletTrigger.triggers.Add(bulletenter);
+        bulletDrag.eventID = EventTriggerType.Drag;
+        bulletDrag.callback = new EventTrigger.TriggerEvent();
+        bulletDrag.callback.AddListener(OnBulletDrag);
+        bulletTrigger.triggers.Add(bulletDrag);
 
-        EventTrigger.Entry bulletexit = new EventTrigger.Entry();
-        bulletexit.eventID = EventTriggerType.EndDrag;
-        bulletexit.callback = new EventTrigger.TriggerEvent();
-        bulletexit.callback.AddListener(OnBulletDragEnd);
-        bulletTrigger.triggers.Add(bulletexit);
+        EventTrigger.Entry bulletEndDrag = new EventTrigger.Entry();
+        bulletEndDrag.eventID = EventTriggerType.EndDrag;
+        bulletEndDrag.callback = new EventTrigger.TriggerEvent();
+        bulletEndDrag.callback.AddListener(OnBulletDragEnd);
+        bulletTrigger.triggers.Add(bulletEndDrag);
 
         InitData();
 
@@ -374,7 +374,7 @@ public class SkinView : ViewBase
     /// Time stamp of the latest try-ad request. It is shared by the role and bullet try buttons,
     /// and IsBullet records which one made the request.
     /// </summary>
-    private long tryBulletTime = -1;
+    private long tryAdTime = -1;
     /// <summary>
     /// Both ad sites are handled here. On "UnlockSkin", one watched view is added to the counter
     /// for the skin on screen at the moment the ad ends. On "TryWeapon", the chosen skin is set as
@@ -445,11 +445,11 @@ public class SkinView : ViewBase
 
     void OnClickTryRole()
     {
-        tryBulletTime = TimeUtil.GetNowTimeFrom1970();
-        if(Singleton.Instance.m_GSdk.AdAvailable("TryWeapon", tryBulletTime))
+        tryAdTime = TimeUtil.GetNowTimeFrom1970();
+        if(Singleton.Instance.m_GSdk.AdAvailable("TryWeapon", tryAdTime))
         {
             IsBullet = false;
-            Singleton.Instance.m_GSdk.DisplayAd("TryWeapon", tryBulletTime);
+            Singleton.Instance.m_GSdk.DisplayAd("TryWeapon", tryAdTime);
         }
     }
 
@@ -488,11 +488,11 @@ public class SkinView : ViewBase
 
     void OnClickTryBullet()
     {
-        tryBulletTime = TimeUtil.GetNowTimeFrom1970();
-        if (Singleton.Instance.m_GSdk.AdAvailable("TryWeapon", tryBulletTime))
+        tryAdTime = TimeUtil.GetNowTimeFrom1970();
+        if (Singleton.Instance.m_GSdk.AdAvailable("TryWeapon", tryAdTime))
         {
             IsBullet = true;
-            Singleton.Instance.m_GSdk.DisplayAd("TryWeapon", tryBulletTime);
+            Singleton.Instance.m_GSdk.DisplayAd("TryWeapon", tryAdTime);
         }
     }
 
